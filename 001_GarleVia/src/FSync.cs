@@ -142,7 +142,9 @@ namespace GarleVia
             // needed so that Explorer can open it.
             var path = Application.StartupPath + "\\logfiles\\" + DateTime.Now.ToString("yyyy-MM");
             if (!Directory.Exists(path)) Directory.CreateDirectory(path);
-            Process.Start(path);
+            // Mono cannot shell-open a folder on Linux, so there it goes to xdg-open.
+            if (Environment.OSVersion.Platform == PlatformID.Unix) Process.Start("xdg-open", "\"" + path.Replace('\\', '/') + "\"");
+            else Process.Start(path);
         }
 
         private void Bt_mailtTest_Click(object sender, EventArgs e)
@@ -486,14 +488,14 @@ namespace GarleVia
             if (selectedRow != null)
             {
                 FMsg f = new FMsg();
-                // The dialog is filled from the chosen row. On OK, its Msg_item is added to the
-                // table and then saved.
+                // The dialog is filled from the chosen row. On OK, its Msg_item replaces the row's
+                // values and the table is saved.
                 f.FillMsg(selectedRow.Row);
                 f.ShowDialog();
                 if (f.DialogResult == DialogResult.OK)
                 {
                   
-                    dt.Rows.Add(f.Msg_item);
+                    selectedRow.Row.ItemArray = f.Msg_item;
                     SaveMsgs(dt);
                 }
 

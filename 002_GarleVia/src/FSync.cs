@@ -194,7 +194,9 @@ namespace GarleVia
             // One log folder per month. It is created if missing so Explorer can open it.
             var filepath = $@"{System.Windows.Forms.Application.StartupPath}\logfiles\{DateTime.Now.ToString("yyyy-MM")}";
             if (!Directory.Exists(filepath)) Directory.CreateDirectory(filepath);
-            System.Diagnostics.Process.Start(@filepath);
+            // Mono cannot shell-open a folder on Linux, so there it goes to xdg-open.
+            if (Environment.OSVersion.Platform == PlatformID.Unix) System.Diagnostics.Process.Start("xdg-open", $"\"{filepath.Replace('\\', '/')}\"");
+            else System.Diagnostics.Process.Start(@filepath);
         }
 
         private void Bt_mailtTest_Click(object sender, EventArgs e)
@@ -205,7 +207,7 @@ namespace GarleVia
             var data = new
             {
                 msgtype = "markdown",
-                text = new { content = $@"这是一条测试消息" }
+                markdown = new { content = $@"这是一条测试消息" }
             };
 
             string jsonData = Newtonsoft.Json.JsonConvert.SerializeObject(data);
@@ -241,7 +243,7 @@ namespace GarleVia
             try
             {
                 #region 封装
-                string webhook = "https://qyapi.weixin.qq.com/cgi-bin/webhook/send?key=@keyid";
+                string webhook = System.Configuration.ConfigurationManager.AppSettings["webhook"];
                 // 构建数据
                 JObject obj = new JObject();
                 // Both lists are comma separated, and blank entries are dropped. For example,
@@ -597,7 +599,7 @@ namespace GarleVia
                         string cphone = FormatHelper.FormatToString(dr["cphone"]);
                         var namess = webhook(cbody, ctomail, cuserid, cphone);
                         if(namess.Contains("失败"))
-                            errstr =csubject + " " + ctomail + namess;
+                            errstr +=csubject + " " + ctomail + namess + " \r\n";
                         else succstr += csubject + " " + ctomail + " 发送成功 \r\n";
                     }
                     else
@@ -631,7 +633,7 @@ namespace GarleVia
                                         string cphone= FormatHelper.FormatToString(dr["cphone"]);
                                         var namess = webhook(cbody, ctomail, cuserid, cphone);
                                         if (namess.Contains("失败")) 
-                                            errstr = csubject +" "+ ctomail + namess; 
+                                            errstr += csubject +" "+ ctomail + namess + " \r\n"; 
                                         else succstr += csubject + " " + ctomail + " 发送成功 \r\n";
                                     }
                                 }
