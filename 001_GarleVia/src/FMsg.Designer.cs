@@ -136,7 +136,7 @@ namespace GarleVia
             // label7
             // 
             this.label7.AutoSize = true;
-            this.label7.Location = new System.Drawing.Point(110, 313);
+            this.label7.Location = new System.Drawing.Point(110, 309);
             this.label7.Text = "时间(HH:mm)，多个时间用逗号隔开,如23:00,1:10";
             this.label7.Name = "label7";
             // 

@@ -40,11 +40,11 @@ namespace GarleVia
             this.txt_cbody = new System.Windows.Forms.TextBox();
             this.label6 = new System.Windows.Forms.Label();
             this.txt_ctime = new System.Windows.Forms.TextBox();
+            this.label9 = new System.Windows.Forms.Label();
             this.label7 = new System.Windows.Forms.Label();
             this.txt_cuserid = new System.Windows.Forms.TextBox();
             this.label8 = new System.Windows.Forms.Label();
             this.txt_cphone = new System.Windows.Forms.TextBox();
-            this.label9 = new System.Windows.Forms.Label();
             this.bt_ok = new System.Windows.Forms.Button();
             this.bt_cancel = new System.Windows.Forms.Button();
             this.SuspendLayout();
@@ -137,16 +137,23 @@ namespace GarleVia
             this.txt_ctime.Name = "txt_ctime";
             this.txt_ctime.TabIndex = 5;
             // 
+            // label9
+            // 
+            this.label9.AutoSize = true;
+            this.label9.Location = new System.Drawing.Point(110, 309);
+            this.label9.Text = "时间(HH:mm)，多个时间用逗号隔开,如23:00,1:10";
+            this.label9.Name = "label9";
+            // 
             // label7
             // 
             this.label7.AutoSize = true;
-            this.label7.Location = new System.Drawing.Point(20, 317);
+            this.label7.Location = new System.Drawing.Point(20, 335);
             this.label7.Text = "成员ID：";
             this.label7.Name = "label7";
             // 
             // txt_cuserid
             // 
-            this.txt_cuserid.Location = new System.Drawing.Point(110, 313);
+            this.txt_cuserid.Location = new System.Drawing.Point(110, 331);
             this.txt_cuserid.Size = new System.Drawing.Size(360, 21);
             this.txt_cuserid.Name = "txt_cuserid";
             this.txt_cuserid.TabIndex = 6;
@@ -154,23 +161,16 @@ namespace GarleVia
             // label8
             // 
             this.label8.AutoSize = true;
-            this.label8.Location = new System.Drawing.Point(20, 347);
+            this.label8.Location = new System.Drawing.Point(20, 365);
             this.label8.Text = "成员手机号：";
             this.label8.Name = "label8";
             // 
             // txt_cphone
             // 
-            this.txt_cphone.Location = new System.Drawing.Point(110, 343);
+            this.txt_cphone.Location = new System.Drawing.Point(110, 361);
             this.txt_cphone.Size = new System.Drawing.Size(360, 21);
             this.txt_cphone.Name = "txt_cphone";
             this.txt_cphone.TabIndex = 7;
-            // 
-            // label9
-            // 
-            this.label9.AutoSize = true;
-            this.label9.Location = new System.Drawing.Point(110, 373);
-            this.label9.Text = "时间(HH:mm)，多个时间用逗号隔开,如23:00,1:10";
-            this.label9.Name = "label9";
             // 
             // bt_ok
             // 
@@ -210,11 +210,11 @@ namespace GarleVia
             this.Controls.Add(this.txt_cbody);
             this.Controls.Add(this.label6);
             this.Controls.Add(this.txt_ctime);
+            this.Controls.Add(this.label9);
             this.Controls.Add(this.label7);
             this.Controls.Add(this.txt_cuserid);
             this.Controls.Add(this.label8);
             this.Controls.Add(this.txt_cphone);
-            this.Controls.Add(this.label9);
             this.Controls.Add(this.bt_ok);
             this.Controls.Add(this.bt_cancel);
             this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedDialog;
@@ -242,11 +242,11 @@ namespace GarleVia
         private System.Windows.Forms.TextBox txt_cbody;
         private System.Windows.Forms.Label label6;
         private System.Windows.Forms.TextBox txt_ctime;
+        private System.Windows.Forms.Label label9;
         private System.Windows.Forms.Label label7;
         private System.Windows.Forms.TextBox txt_cuserid;
         private System.Windows.Forms.Label label8;
         private System.Windows.Forms.TextBox txt_cphone;
-        private System.Windows.Forms.Label label9;
         private System.Windows.Forms.Button bt_ok;
         private System.Windows.Forms.Button bt_cancel;
     }

@@ -75,6 +75,35 @@ namespace GarleVia.Tests
         }
 
         [Fact]
+        public void Timer_posts_the_templates_due_this_minute_until_stopped()
+        {
+            var now = DateTime.Now;
+            var due = now.ToString("HH:mm") + "," + now.AddMinutes(1).ToString("HH:mm");
+            var later = now.AddHours(2).ToString("HH:mm");
+            Ui.Reset(Ui.Templates(FSyncTests.Columns,
+                new object[] { "1", "到点", "", key, "到点", $"due-{tag}", due, "", "" },
+                new object[] { "2", "未到", "", key, "未到", $"later-{tag}", later, "", "" }), Ui.Settings(due + "," + later));
+            using (var f = Ui.Open())
+            {
+                Ui.Click(f, "bt_sync");
+                var timer = Ui.Get<Timer>(f, "timer1");
+                Assert.False(Ui.Get<Button>(f, "bt_sync").Enabled);
+                timer.Interval = 100;  // instead of waiting 30 s for the tick
+                var feed = Ui.Get<TextBox>(f, "txt_SendFeedMsg");
+                for (int i = 0; i < 100 && feed.Text == ""; i++)
+                {
+                    Application.DoEvents();
+                    System.Threading.Thread.Sleep(50);
+                }
+                Ui.Click(f, "bt_stop");
+                Assert.False(timer.Enabled);
+                Assert.True(Ui.Get<Button>(f, "bt_sync").Enabled);
+            }
+            Assert.NotEmpty(Messages($"due-{tag}"));
+            Assert.Empty(Messages($"later-{tag}"));
+        }
+
+        [Fact]
         public void Test_send_posts_a_markdown_message_to_the_given_webhook()
         {
             Ui.Reset(null, Ui.Settings("08:30"));
