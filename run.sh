@@ -16,7 +16,7 @@ export MONO_IOMAP=all NTLM_USER_FILE=$ROOT/stubs/sqlserver/ntlm_user
 
 need=()
 for p in mono-devel libmono-system-windows-forms4.0-cil libmono-system-data4.0-cil xvfb xauth gss-ntlmssp python3-aiosmtpd xdg-utils; do
-  dpkg -s "$p" >/dev/null 2>&1 || need+=("$p")
+  dpkg-query -W -f='${Status}' "$p" 2>/dev/null | grep -q "ok installed" || need+=("$p")
 done
 if [ ${#need[@]} -gt 0 ]; then
   sudo=$([ "$(id -u)" = 0 ] || echo sudo)
