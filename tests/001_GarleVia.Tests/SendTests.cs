@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Threading;
 using System.Windows.Forms;
 using Xunit;
 
@@ -67,11 +66,7 @@ namespace GarleVia.Tests
                 Assert.False(Ui.Get<Button>(f, "bt_sync").Enabled);
                 timer.Interval = 100;  // instead of waiting 30 s for the tick
                 var feed = Ui.Get<TextBox>(f, "txt_SendFeedMsg");
-                for (int i = 0; i < 100 && feed.Text == ""; i++)
-                {
-                    Application.DoEvents();
-                    Thread.Sleep(50);
-                }
+                Ui.PumpUntil(() => feed.Text != "");
                 Ui.Click(f, "bt_stop");
                 Assert.False(timer.Enabled);
                 Assert.True(Ui.Get<Button>(f, "bt_sync").Enabled);

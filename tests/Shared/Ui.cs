@@ -153,6 +153,16 @@ namespace GarleVia.Tests
             return messages;
         }
 
+        /// <summary>Lets the form's timers run until the condition holds, 5 s at most.</summary>
+        public static void PumpUntil(Func<bool> done)
+        {
+            for (int i = 0; i < 100 && !done(); i++)
+            {
+                Application.DoEvents();
+                System.Threading.Thread.Sleep(50);
+            }
+        }
+
         /// <summary>An answer: fills the dialog's named controls, then presses its OK button.</summary>
         public static Action<Form> Fill(params string[] nameValues)
         {
