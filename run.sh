@@ -15,7 +15,7 @@ WECOM_KEYS=${WECOM_KEYS:-demo-key,test-key}
 export MONO_IOMAP=all NTLM_USER_FILE=$ROOT/stubs/sqlserver/ntlm_user
 
 need=()
-for p in mono-devel libmono-system-windows-forms4.0-cil libmono-system-data4.0-cil xvfb xauth gss-ntlmssp python3-aiosmtpd xdg-utils; do
+for p in mono-devel libmono-system-windows-forms4.0-cil libmono-system-data4.0-cil xvfb xauth gss-ntlmssp python3-aiosmtpd xdg-utils fonts-wqy-microhei; do
   dpkg-query -W -f='${Status}' "$p" 2>/dev/null | grep -q "ok installed" || need+=("$p")
 done
 if [ ${#need[@]} -gt 0 ]; then
