@@ -60,16 +60,7 @@ namespace GarleVia.Tests
                 new object[] { "2", "未到", "", $"l-{tag}@garlevia.test", $"later-{tag}", "body", later }), Ui.Settings(due + "," + later));
             using (var f = Ui.Open())
             {
-                Ui.Click(f, "bt_sync");
-                var timer = Ui.Get<System.Windows.Forms.Timer>(f, "timer1");
-                Assert.True(timer.Enabled);
-                Assert.False(Ui.Get<Button>(f, "bt_sync").Enabled);
-                timer.Interval = 100;  // instead of waiting 30 s for the tick
-                var feed = Ui.Get<TextBox>(f, "txt_SendFeedMsg");
-                Ui.PumpUntil(() => feed.Text != "");
-                Ui.Click(f, "bt_stop");
-                Assert.False(timer.Enabled);
-                Assert.True(Ui.Get<Button>(f, "bt_sync").Enabled);
+                Ui.SyncUntilFed(f);
             }
             Assert.NotEmpty(Ui.Mails($"due-{tag}"));
             Assert.Empty(Ui.Mails($"later-{tag}"));

@@ -85,15 +85,7 @@ namespace GarleVia.Tests
                 new object[] { "2", "未到", "", key, "未到", $"later-{tag}", later, "", "" }), Ui.Settings(due + "," + later));
             using (var f = Ui.Open())
             {
-                Ui.Click(f, "bt_sync");
-                var timer = Ui.Get<Timer>(f, "timer1");
-                Assert.False(Ui.Get<Button>(f, "bt_sync").Enabled);
-                timer.Interval = 100;  // instead of waiting 30 s for the tick
-                var feed = Ui.Get<TextBox>(f, "txt_SendFeedMsg");
-                Ui.PumpUntil(() => feed.Text != "");
-                Ui.Click(f, "bt_stop");
-                Assert.False(timer.Enabled);
-                Assert.True(Ui.Get<Button>(f, "bt_sync").Enabled);
+                Ui.SyncUntilFed(f);
             }
             Assert.NotEmpty(Messages($"due-{tag}"));
             Assert.Empty(Messages($"later-{tag}"));

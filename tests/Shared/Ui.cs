@@ -163,6 +163,21 @@ namespace GarleVia.Tests
             }
         }
 
+        /// <summary>开启同步 with a fast tick until the first send shows in the feed, then 停止.</summary>
+        public static void SyncUntilFed(Form form)
+        {
+            Click(form, "bt_sync");
+            var timer = Get<Timer>(form, "timer1");
+            Assert.True(timer.Enabled);
+            Assert.False(Get<Button>(form, "bt_sync").Enabled);
+            timer.Interval = 100;  // instead of waiting 30 s for the tick
+            var feed = Get<TextBox>(form, "txt_SendFeedMsg");
+            PumpUntil(() => feed.Text != "");
+            Click(form, "bt_stop");
+            Assert.False(timer.Enabled);
+            Assert.True(Get<Button>(form, "bt_sync").Enabled);
+        }
+
         /// <summary>An answer: fills the dialog's named controls, then presses its OK button.</summary>
         public static Action<Form> Fill(params string[] nameValues)
         {
