@@ -22,6 +22,8 @@ namespace GarleVia
         CMailInfo mailInfo = null;
         CSetting cSetting = null;
         string startPath = null;
+        // The minute (yyyy-MM-dd HH:mm) the timer last sent in, so that each minute sends once.
+        string lastSendMinute = null;
 
         /// <summary>
         /// Builds the template grid, loads templates and settings from the tongbu folder, and wires
@@ -61,7 +63,7 @@ namespace GarleVia
 
             }
             // JSON text "null" deserializes to null. In that case a default table with one sample
-            // row is built, and the file is rewritten as XML only if it already exists.
+            // row is built, and the file is rewritten as JSON only if it already exists.
             if (dt==null)
             {
                 dt = new DataTable();
@@ -76,7 +78,7 @@ namespace GarleVia
                 if (System.IO.File.Exists(path))
                 {
                     File.Delete(path);
-                    dt.WriteXml(path);
+                    File.WriteAllText(path, JsonConvert.SerializeObject(dt));
                 }
 ;
             }
@@ -92,7 +94,6 @@ namespace GarleVia
                 dt.Columns.Add("cbody");
                 dt.Columns.Add("ctime");
             }
-            // A DataTable needs a name for WriteXml, which is used above.
             dt.TableName = "dt_Msg";
             dgvMsgS.DataSource = dt;
             bt_add.Click += Bt_add_Click;
@@ -214,7 +215,9 @@ namespace GarleVia
                        
 
                         // The global send times are always rebuilt from the templates, so whatever
-                        // stime was stored before is replaced on each save.
+                        // stime was stored before is replaced on each save. Without a settings
+                        // file they start one, with no mail account yet.
+                        if (cSetting == null) cSetting = new CSetting { mailinfo = "" };
                         cSetting.stime = synctimes;
                         txt_synctime.Text = synctimes;
                         string setpath = startPath + "\\tongbu\\appsetting.txt";
@@ -305,9 +308,11 @@ namespace GarleVia
             //读取当前HH:MM时间 跟 模块设置的发送时间比较 如果相等开始执行发送
             var currtime = System.DateTime.Now.ToString("HH:mm");
             // This is a substring test on the joined time list. The run fires whenever the current
-            // "HH:mm" text appears anywhere in stime.
-            if (cSetting.stime.Contains(currtime))
+            // "HH:mm" text appears anywhere in stime, at the first of the minute's two ticks.
+            var currminute = DateTime.Now.ToString("yyyy-MM-dd ") + currtime;
+            if (cSetting.stime.Contains(currtime) && lastSendMinute != currminute)
             {
+              lastSendMinute = currminute;
               StartSend(currtime);
             }
         }
@@ -370,7 +375,10 @@ namespace GarleVia
 
                 }else
                 {
-                    DataTable dts = SqlHelper.ExecuteDataTable(FormatHelper.FormatToString(item["csqlstr"]));
+                    DataTable dts = null;
+                    // A query that fails is reported with its error, and the run goes on.
+                    try { dts = SqlHelper.ExecuteDataTable(FormatHelper.FormatToString(item["csqlstr"])); }
+                    catch (Exception ex) { mes += string.Format("{0} {1} \r\n", item["cbilltype"], ex.Message); continue; }
                     if (dts == null || dts.Rows.Count < 1)
                     {
                         mes += string.Format("{0} 未查询到内容 \r\n", item["cbilltype"]);
@@ -388,9 +396,10 @@ namespace GarleVia
                                 // logging anything.
                                 if (!string.IsNullOrWhiteSpace(ctomail)) {
                                     // The subject and body are the template text followed by the
-                                    // per-row csubject and cbody columns from the query result.
-                                    var csubject = FormatHelper.FormatToString(item["csubject"])+" "+ FormatHelper.FormatToString(dr["csubject"]);
-                                    var cbody = FormatHelper.FormatToString(item["cbody"]) + " "+ FormatHelper.FormatToString(dr["cbody"]) + "\r\n 发送时间:" + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
+                                    // per-row csubject and cbody columns from the query result,
+                                    // where it has them.
+                                    var csubject = FormatHelper.FormatToString(item["csubject"])+" "+ FormatHelper.FormatToString(dts.Columns.Contains("csubject") ? dr["csubject"] : null);
+                                    var cbody = FormatHelper.FormatToString(item["cbody"]) + " "+ FormatHelper.FormatToString(dts.Columns.Contains("cbody") ? dr["cbody"] : null) + "\r\n 发送时间:" + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
 
                                     var rtn = SendMailHelper.SendMail(csubject, cbody, ctomail);
                                     if (rtn.Contains("-1")) mes += csubject + " " + ctomail + rtn + " \r\n";
@@ -484,7 +493,8 @@ namespace GarleVia
         {
             DataTable dt = dgvMsgS.DataSource as DataTable;
             DataGridViewRow row = dgvMsgS.CurrentRow;
-            DataRowView selectedRow = row.DataBoundItem as DataRowView;
+            // No row is current in an empty grid, and then a double-click on a header does nothing.
+            DataRowView selectedRow = row?.DataBoundItem as DataRowView;
             if (selectedRow != null)
             {
                 FMsg f = new FMsg();

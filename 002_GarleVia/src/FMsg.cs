@@ -37,6 +37,14 @@ namespace GarleVia
 
         private void bt_ok_Click(object sender, EventArgs e)
         {
+            // Send times are kept as HH:mm, the form the timer looks for: "8:30" is kept as "08:30".
+            string ctime = FormatHelper.FormatToTimes(txt_ctime.Text);
+            if (ctime == null)
+            {
+                MessageBox.Show("发送时间格式应为 HH:mm，多个用逗号分隔");
+                return;
+            }
+            txt_ctime.Text = ctime;
             Msg_item = new object[] { xh, txt_cbilltype.Text, txt_csqlstr.Text, txt_ctomail.Text, txt_csubject.Text, txt_cbody.Text, txt_ctime.Text, txt_cuserid.Text, txt_cphone.Text };
             this.DialogResult = DialogResult.OK;
             this.Close();

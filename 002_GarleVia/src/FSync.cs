@@ -23,6 +23,8 @@ namespace GarleVia
         CMailInfo mailInfo;
         CSetting cSetting;
         string startPath;
+        // The minute (yyyy-MM-dd HH:mm) the timer last sent in, so that each minute sends once.
+        string lastSendMinute;
         public FSync()
         {
             InitializeComponent();
@@ -67,7 +69,7 @@ namespace GarleVia
             #region 临时创建datatable
             // A null result from deserializing gives a fresh table with one placeholder row.
             // Rows.Add with seven values leaves cuserid and cphone at their defaults. The file is
-            // rewritten only if it already exists.
+            // rewritten, as JSON, only if it already exists.
             if (dt == null)
             {
                 dt = new DataTable();
@@ -84,7 +86,7 @@ namespace GarleVia
                 if (File.Exists(filepath))
                 {
                     File.Delete(filepath);
-                    dt.WriteXml(filepath);
+                    File.WriteAllText(filepath, Newtonsoft.Json.JsonConvert.SerializeObject(dt));
                 }
             }
             // Deserializing an empty JSON array gives a table with no columns, so the schema is
@@ -102,7 +104,6 @@ namespace GarleVia
                 dt.Columns.Add("cphone");
             }
             #endregion
-            // WriteXml needs a table name.
             dt.TableName = "dt_Msg";
             dgvMsgS.DataSource = dt;
 
@@ -366,7 +367,8 @@ namespace GarleVia
              .Distinct()
              .OrderBy(time => DateTime.ParseExact(time, "HH:mm", null));
             var timestr = string.Join(ssep, sepArr);
-            // Requires cSetting to be loaded already.
+            // Without a settings file the schedule starts one, with no mail account yet.
+            if (cSetting == null) cSetting = new CSetting { mailinfo = "" };
             cSetting.stime = timestr;
             txt_synctime.Text = timestr;
             var filepath1 = $@"{startPath}\tongbu\appsetting.txt";
@@ -435,10 +437,14 @@ namespace GarleVia
 
         }
 
+        // The CheckTime timers that 开启同步 started.
+        List<System.Timers.Timer> checkTimers = new List<System.Timers.Timer>();
         private void StopRun()
         {
             timer1.Enabled = false;
             timer1.Stop();
+            checkTimers.ForEach(t => t.Dispose());
+            checkTimers.Clear();
             bt_sync.Enabled = true;
         }
 
@@ -548,9 +554,11 @@ namespace GarleVia
             var dt = DateTime.Now;
             var ctime = dt.ToString("HH:mm");
             // Matches by substring against the saved schedule. For example, "08:30" matches
-            // "08:30,17:00". The tick only fires while timer1 runs, every 30000 ms.
-            if (cSetting.stime.Contains(ctime))
+            // "08:30,17:00". The tick only fires while timer1 runs, every 30000 ms, so a minute
+            // has two ticks; only the first sends.
+            if (cSetting.stime.Contains(ctime) && lastSendMinute != dt.ToString("yyyy-MM-dd HH:mm"))
             {
+                lastSendMinute = dt.ToString("yyyy-MM-dd HH:mm");
                 StartSend(ctime);
             }
         }
@@ -605,8 +613,10 @@ namespace GarleVia
                     else
                     {
                         // With SQL, each result row produces one message. An empty or null result
-                        // is reported as "nothing found".
-                        var dt_data = SqlHelper.ExecuteDataTable(FormatHelper.FormatToString(dr["csqlstr"]));
+                        // is reported as "nothing found", and a failed query with its error.
+                        DataTable dt_data = null;
+                        try { dt_data = SqlHelper.ExecuteDataTable(FormatHelper.FormatToString(dr["csqlstr"])); }
+                        catch (Exception ex) { errstr += string.Format("{0} {1} \r\n", dr["cbilltype"], ex.Message); continue; }
                         if (dt_data == null || dt_data.Rows.Count < 1)
                         {
                             errstr += string.Format("{0} 未查询到内容 \r\n", dr["cbilltype"]);
@@ -619,22 +629,26 @@ namespace GarleVia
                                 foreach (DataRow dr_data in dt_data.Rows)
                                 {
                                     // Joins the row's key and the template's key, then trims stray
-                                    // commas. For example, "" + "," + "k1" becomes "k1". The
-                                    // joined string is passed as a single token.
+                                    // commas. For example, "" + "," + "k1" becomes "k1". Each key
+                                    // is a group of its own and is posted to alone.
                                     var ctomail = FormatHelper.FormatToString(dr_data["ctomail"]) + "," + FormatHelper.FormatToString(dr["ctomail"]);
                                     ctomail = ctomail.TrimEnd(',').TrimStart(',');
                                     // Rows where both keys are empty are skipped silently.
                                     if (!string.IsNullOrWhiteSpace(ctomail))
                                     {
-                                        string csubject = FormatHelper.FormatToString(dr["csubject"]) + " " + FormatHelper.FormatToString(dr_data["csubject"]);
+                                        // A result without csubject or cbody adds nothing to the template's.
+                                        string csubject = FormatHelper.FormatToString(dr["csubject"]) + " " + FormatHelper.FormatToString(dt_data.Columns.Contains("csubject") ? dr_data["csubject"] : null);
                                         string cbody =
-                                           FormatHelper.FormatToString(dr["cbody"]) + " " + FormatHelper.FormatToString(dr_data["cbody"]);
+                                           FormatHelper.FormatToString(dr["cbody"]) + " " + FormatHelper.FormatToString(dt_data.Columns.Contains("cbody") ? dr_data["cbody"] : null);
                                         string  cuserid = FormatHelper.FormatToString(dr["cuserid"]);
                                         string cphone= FormatHelper.FormatToString(dr["cphone"]);
-                                        var namess = webhook(cbody, ctomail, cuserid, cphone);
-                                        if (namess.Contains("失败")) 
-                                            errstr += csubject +" "+ ctomail + namess + " \r\n"; 
-                                        else succstr += csubject + " " + ctomail + " 发送成功 \r\n";
+                                        foreach (var key in ctomail.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries).Distinct())
+                                        {
+                                            var namess = webhook(cbody, key, cuserid, cphone);
+                                            if (namess.Contains("失败"))
+                                                errstr += csubject + " " + key + namess + " \r\n";
+                                            else succstr += csubject + " " + key + " 发送成功 \r\n";
+                                        }
                                     }
                                 }
                             }
@@ -664,8 +678,10 @@ namespace GarleVia
                 if (dr.Cells["cbilltype"].Value != null && dr.Cells["cbilltype"].Value.ToString().Contains("工作日志"))
                 {
                     // One thread-pool timer, firing every 6 seconds, is created for each matching
-                    // grid row on each click. Its callback runs off the UI thread.
+                    // grid row on each click, and StopRun disposes of it. Its callback runs off the
+                    // UI thread.
                     System.Timers.Timer timer = new System.Timers.Timer(6000d);
+                    checkTimers.Add(timer);
                     timer.Elapsed += (sender1, e1) => CheckTime();
                     timer.AutoReset = true;
                     timer.Start();

@@ -80,13 +80,18 @@ namespace GarleVia.Tests
             Ui.Reset(TwoTemplates(), Ui.Settings("08:30,17:00"));
             using (var f = Ui.Open())
             {
-                var shown = Ui.Click(f, "bt_add", Ui.Fill("txt_cbilltype", "收款", "txt_ctomail", "c@garlevia.test",
-                    "txt_csubject", "收款单", "txt_cbody", "已收款", "txt_ctime", " 23:00, 08:30,07:05"));
-                Assert.Equal(new[] { "发送内容模板保存成功", "配置文件保存成功" }, shown);
+                // Answered from the dialog's own loop, so that Ui's timer answers the message box.
+                var shown = Ui.Click(f, "bt_add", dialog => dialog.BeginInvoke((Action)(() =>
+                {
+                    Ui.Fill("txt_ctime", "7.05")(dialog);
+                    Ui.Fill("txt_cbilltype", "收款", "txt_ctomail", "c@garlevia.test",
+                        "txt_csubject", "收款单", "txt_cbody", "已收款", "txt_ctime", " 23:00, 08:30,7:05")(dialog);
+                })));
+                Assert.Equal(new[] { "发送时间格式应为 HH:mm，多个用逗号分隔", "发送内容模板保存成功", "配置文件保存成功" }, shown);
                 Assert.Equal("07:05,08:30,17:00,23:00", Ui.Get<TextBox>(f, "txt_synctime").Text);
             }
             var added = Ui.SavedTemplates().Rows[2];
-            Assert.Equal("收款单", added["csubject"]);
+            Assert.Equal(new object[] { "收款单", "23:00,08:30,07:05" }, new[] { added["csubject"], added["ctime"] });
             Assert.Matches("^[0-9]{17}$", (string)added["xh"]);
             Assert.Equal("07:05,08:30,17:00,23:00", Ui.SavedSettings().stime);
         }

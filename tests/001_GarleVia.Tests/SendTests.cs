@@ -17,6 +17,7 @@ namespace GarleVia.Tests
             Ui.Sql($"create table t{tag} (ctomail text, csubject text, cbody text); " +
                    $"insert into t{tag} values ('r1-{tag}@garlevia.test', 'row1', 'b1'), ('', 'row2', 'b2'), ('r3-{tag}@garlevia.test', 'row3', 'b3')");
             Ui.Reset(Ui.Templates(FSyncTests.Columns,
+                new object[] { "0", "坏查询", "select * from no_such_table", "", "坏", "body", "08:30" },
                 new object[] { "1", "通知", "", $"a-{tag}@garlevia.test", $"plain-{tag}", "body", "08:30" },
                 new object[] { "2", "订单", $"select ctomail, csubject, cbody from t{tag}", "", $"sql-{tag}", "rows", "08:30" },
                 new object[] { "3", "无主题", "", $"c-{tag}@garlevia.test", "", "body", "08:30" }), Ui.Settings("08:30"));
@@ -25,6 +26,7 @@ namespace GarleVia.Tests
                 Ui.Click(f, "bt_start");
                 var feed = Ui.Get<TextBox>(f, "txt_SendFeedMsg").Text;
                 Assert.Contains("无主题 未设置 查询语句、主题、内容等", feed);
+                Assert.Contains("坏查询 no such table: no_such_table", feed);
                 Assert.Contains($"sql-{tag} row3 r3-{tag}@garlevia.test 发送成功", feed);
             }
             Assert.Single(Ui.Mails($"plain-{tag}"));
@@ -58,11 +60,13 @@ namespace GarleVia.Tests
             Ui.Reset(Ui.Templates(FSyncTests.Columns,
                 new object[] { "1", "到点", "", $"d-{tag}@garlevia.test", $"due-{tag}", "body", due },
                 new object[] { "2", "未到", "", $"l-{tag}@garlevia.test", $"later-{tag}", "body", later }), Ui.Settings(due + "," + later));
+            int minutes;
             using (var f = Ui.Open())
             {
-                Ui.SyncUntilFed(f);
+                minutes = Ui.SyncUntilFed(f);
             }
-            Assert.NotEmpty(Ui.Mails($"due-{tag}"));
+            // One mail for each minute the ticks fell in, however many ticks that minute had.
+            Assert.InRange(Ui.Mails($"due-{tag}").Length, 1, minutes);
             Assert.Empty(Ui.Mails($"later-{tag}"));
         }
 

@@ -22,6 +22,16 @@ namespace GarleVia.Tests
         }
 
         [Fact]
+        public void OperatorChose_opens_with_an_empty_settings_file()
+        {
+            Ui.Reset(null, "");
+            using (var f = new OperatorChose("", ""))
+            {
+                Assert.Null(f.dataTable);
+            }
+        }
+
+        [Fact]
         public void SendMailHelper_answers_minus_2_without_an_account_field_and_minus_1_when_no_server_answers()
         {
             SendMailHelper.cMail = null;

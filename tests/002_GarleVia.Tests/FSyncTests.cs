@@ -60,11 +60,17 @@ namespace GarleVia.Tests
             Ui.Reset(TwoTemplates(), Ui.Settings("08:30,17:00"));
             using (var f = Ui.Open())
             {
-                Ui.Click(f, "bt_add", Ui.Fill("txt_cbilltype", "收款", "txt_ctomail", "key-3", "txt_csubject", "收款单",
-                    "txt_cbody", "已收款", "txt_ctime", "23:00, 08:30", "txt_cuserid", "u3", "txt_cphone", "13800000003"));
+                // Answered from the dialog's own loop, so that Ui's timer answers the message box.
+                var shown = Ui.Click(f, "bt_add", dialog => dialog.BeginInvoke((Action)(() =>
+                {
+                    Ui.Fill("txt_ctime", "8点")(dialog);
+                    Ui.Fill("txt_cbilltype", "收款", "txt_ctomail", "key-3", "txt_csubject", "收款单",
+                        "txt_cbody", "已收款", "txt_ctime", "23:00, 8:30", "txt_cuserid", "u3", "txt_cphone", "13800000003")(dialog);
+                })));
+                Assert.Equal("发送时间格式应为 HH:mm，多个用逗号分隔", shown[0]);
             }
             var added = Ui.SavedTemplates().Rows[2];
-            Assert.Equal(new object[] { "收款单", "u3", "13800000003" }, new[] { added["csubject"], added["cuserid"], added["cphone"] });
+            Assert.Equal(new object[] { "收款单", "23:00,08:30", "u3", "13800000003" }, new[] { added["csubject"], added["ctime"], added["cuserid"], added["cphone"] });
             Assert.Equal("08:30,17:00,23:00", Ui.SavedSettings().stime);
         }
 

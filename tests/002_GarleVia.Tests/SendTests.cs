@@ -29,11 +29,16 @@ namespace GarleVia.Tests
                    $"insert into t{tag} values ('{key}', 'row1', 'r1-{tag}'), ('', 'row2', 'r2-{tag}')");
             Ui.Reset(Ui.Templates(FSyncTests.Columns,
                 new object[] { "1", "通知", "", key, "通知", $"plain-{tag}", "08:30", "u1,,u2", "13800000001" },
-                new object[] { "2", "订单", $"select ctomail, csubject, cbody from t{tag}", "", "订单", "rows", "08:30", "", "" }), Ui.Settings("08:30", type));
+                new object[] { "2", "订单", $"select ctomail, csubject, cbody from t{tag}", "", "订单", "rows", "08:30", "", "" },
+                new object[] { "3", "合并", $"select 'no-such-key' ctomail, 'row3' csubject, 'r3-{tag}' cbody", key, "合并", "both", "08:30", "", "" }), Ui.Settings("08:30", type));
             using (var f = Ui.Open())
             {
                 Ui.Click(f, "bt_start");
-                Assert.Contains("订单 row1 " + key + " 发送成功", Ui.Get<TextBox>(f, "txt_SendFeedMsg").Text);
+                var feed = Ui.Get<TextBox>(f, "txt_SendFeedMsg").Text;
+                Assert.Contains("订单 row1 " + key + " 发送成功", feed);
+                // The row's key and the template's key are two groups, each posted to alone.
+                Assert.Contains("合并 row3 no-such-key发送失败", feed);
+                Assert.Contains("合并 row3 " + key + " 发送成功", feed);
             }
             var plain = Assert.Single(Messages($"plain-{tag}"));
             Assert.Equal(type, (string)plain["msgtype"]);
@@ -51,12 +56,14 @@ namespace GarleVia.Tests
             }
             Assert.Equal("rows r1-" + tag, (string)Assert.Single(Messages($"r1-{tag}"))[type]["content"]);
             Assert.Empty(Messages($"r2-{tag}"));
+            Assert.Single(Messages($"r3-{tag}"));
         }
 
         [Fact]
         public void Sync_now_reports_every_template_that_fails()
         {
             Ui.Reset(Ui.Templates(FSyncTests.Columns,
+                new object[] { "0", "坏查询", "select * from no_such_table", key, "坏", "body", "08:30", "", "" },
                 new object[] { "1", "通知", "", "no-such-key", $"first-{tag}", "body", "08:30", "", "" },
                 new object[] { "2", "订单", "", "other-key", $"second-{tag}", "body", "08:30", "", "" },
                 new object[] { "3", "无内容", "", key, "主题", "", "08:30", "", "" }), Ui.Settings("08:30"));
@@ -71,6 +78,7 @@ namespace GarleVia.Tests
             Assert.Contains($"first-{tag}", log);
             Assert.Contains($"second-{tag}", log);
             Assert.Contains("无内容 未设置 查询语句、主题、内容等", log);
+            Assert.Contains("坏查询 no such table: no_such_table", log);
             Assert.Empty(Ui.MonthLogs("OK_"));
         }
 
@@ -83,11 +91,13 @@ namespace GarleVia.Tests
             Ui.Reset(Ui.Templates(FSyncTests.Columns,
                 new object[] { "1", "到点", "", key, "到点", $"due-{tag}", due, "", "" },
                 new object[] { "2", "未到", "", key, "未到", $"later-{tag}", later, "", "" }), Ui.Settings(due + "," + later));
+            int minutes;
             using (var f = Ui.Open())
             {
-                Ui.SyncUntilFed(f);
+                minutes = Ui.SyncUntilFed(f);
             }
-            Assert.NotEmpty(Messages($"due-{tag}"));
+            // One message for each minute the ticks fell in, however many ticks that minute had.
+            Assert.InRange(Messages($"due-{tag}").Length, 1, minutes);
             Assert.Empty(Messages($"later-{tag}"));
         }
 

@@ -163,9 +163,13 @@ namespace GarleVia.Tests
             }
         }
 
-        /// <summary>开启同步 with a fast tick until the first send shows in the feed, then 停止.</summary>
-        public static void SyncUntilFed(Form form)
+        /// <summary>
+        /// 开启同步 with a fast tick until the first send shows in the feed, a second of ticks more,
+        /// then 停止. Returns how many clock minutes the ticks fell in (1 or 2).
+        /// </summary>
+        public static int SyncUntilFed(Form form)
         {
+            var first = DateTime.Now.ToString("HH:mm");
             Click(form, "bt_sync");
             var timer = Get<Timer>(form, "timer1");
             Assert.True(timer.Enabled);
@@ -173,9 +177,12 @@ namespace GarleVia.Tests
             timer.Interval = 100;  // instead of waiting 30 s for the tick
             var feed = Get<TextBox>(form, "txt_SendFeedMsg");
             PumpUntil(() => feed.Text != "");
+            var more = DateTime.Now.AddSeconds(1);
+            PumpUntil(() => DateTime.Now > more);
             Click(form, "bt_stop");
             Assert.False(timer.Enabled);
             Assert.True(Get<Button>(form, "bt_sync").Enabled);
+            return first == DateTime.Now.ToString("HH:mm") ? 1 : 2;
         }
 
         /// <summary>An answer: fills the dialog's named controls, then presses its OK button.</summary>

@@ -5,9 +5,25 @@ using Xunit;
 
 namespace GarleVia.Tests
 {
-    /// <summary>The log folder and tray buttons, which both programs' FSync hold alike.</summary>
+    /// <summary>What both programs' FSync hold alike: the start from a null template file, the log folder and tray buttons.</summary>
     public class WindowTests
     {
+        [Fact]
+        public void Start_rewrites_a_null_template_file_and_add_keeps_the_send_times_without_settings()
+        {
+            Ui.Reset("null");
+            using (var f = Ui.Open())
+            {
+                Assert.Equal("模拟", Ui.SavedTemplates().Rows[0]["cbilltype"]);
+                Ui.Click(f, "bt_add", Ui.Fill("txt_cbilltype", "收款", "txt_ctime", "09:00"));
+            }
+            Assert.Equal("09:00", Ui.SavedSettings().stime);
+            using (var f = Ui.Open())
+            {
+                Assert.Equal("09:00", Ui.Get<TextBox>(f, "txt_synctime").Text);
+            }
+        }
+
         [Fact]
         public void Log_button_makes_and_opens_the_month_folder()
         {

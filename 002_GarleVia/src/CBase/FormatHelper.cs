@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Globalization;
 
 namespace GarleVia.CBase
 {
@@ -73,6 +75,28 @@ namespace GarleVia.CBase
                     return 0;
                 }
             }
+        }
+        #endregion
+
+        #region 发送时间转成HH:mm
+        /// <summary>
+        /// 逗号分隔的发送时间转成HH:mm，如"8:30"转成"08:30"		有一项不是时间时返回null
+        /// </summary>
+        /// <param name="times"></param>
+        /// <returns></returns>
+        public static string FormatToTimes(string times)
+        {
+            List<string> list = new List<string>();
+            foreach (string t in times.Split(','))
+            {
+                DateTime time;
+                if (t.Trim() == "")
+                    continue;
+                if (!DateTime.TryParseExact(t.Trim(), "H:mm", null, DateTimeStyles.None, out time))
+                    return null;
+                list.Add(time.ToString("HH:mm"));
+            }
+            return string.Join(",", list);
         }
         #endregion
     }

@@ -27,7 +27,8 @@ namespace  GarleVia.CBase
                 _filepath = string.Format(_filepath, "OK_");
             else if (itype == 1)
                 _filepath = string.Format(_filepath, "Error_");
-            File.WriteAllText(_filepath, infos);
+            // Appended, so that two logs of one type within the same second are both kept.
+            File.AppendAllText(_filepath, infos);
         }
     }
 }

@@ -41,8 +41,7 @@ namespace GarleVia.CBase
                             DataGridViewCheckBoxCell checkCell = dgvMsgS.Rows[row.Index].Cells["colCheckBox"] as DataGridViewCheckBoxCell;
                             if (checkCell != null)
                             {
-                                bool bben = Convert.ToBoolean(checkCell.Value ?? false);
-                                checkCell.Value = !bben;
+                                checkCell.Value = true;
                                 dgvMsgS.RefreshEdit(); // 提示 grid 刷新
                             }
                             break; // 找到后跳出循环
@@ -67,6 +66,8 @@ namespace GarleVia.CBase
                 {
                     cSetting = Newtonsoft.Json.JsonConvert.DeserializeObject<CSetting>(strr);
                 }
+                // An empty file holds no server to ask: the list stays empty, as without a file.
+                if (cSetting == null) return;
                 System.Data.SqlClient.SqlConnectionStringBuilder builder = new System.Data.SqlClient.SqlConnectionStringBuilder();
                 builder.InitialCatalog = cSetting.zt;
                 builder.IntegratedSecurity = true;

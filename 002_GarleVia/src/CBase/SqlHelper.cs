@@ -37,7 +37,8 @@ namespace GarleVia.CBase
                     Directory.CreateDirectory(logsPath);
                 }
                 string _filepath = Application.StartupPath + "\\logfiles\\" + "Errorlog" + DateTime.Now.ToString("yyMMddHHmmss") + ".txt";
-                File.WriteAllText(_filepath, ex.Message + "\r\n" + sql);
+                // Appended, so that two failures within the same second are both kept.
+                File.AppendAllText(_filepath, ex.Message + "\r\n" + sql + "\r\n");
                 return -1;
             }
         }

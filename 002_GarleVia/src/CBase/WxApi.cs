@@ -5,6 +5,7 @@ using System.Net;
 using System.Security.Cryptography;
 using System.Text;
 using System.Web;
+using Newtonsoft.Json;
 
 
 namespace GarleVia.CBase
@@ -49,15 +50,16 @@ namespace GarleVia.CBase
         {
             string url = string.Format("https://api.weixin.qq.com/cgi-bin/message/template/send?access_token={0}", accesstoken);
 
-            string postdata = "{ \"touser\":\"" + openId + "\",\"template_id\":\"" + tempid + "\"";
+            // Each value is written as a JSON string, so quotes and backslashes in it stay text.
+            string postdata = "{ \"touser\":" + JsonConvert.ToString(openId) + ",\"template_id\":" + JsonConvert.ToString(tempid);
             if (urla != "")
             {
-                postdata += " ,\"url\":\"" + urla + "\"";
+                postdata += " ,\"url\":" + JsonConvert.ToString(urla);
             }
             postdata += ",\"data\":{ ";
             foreach (var da in data)
             {
-                postdata += "\"" + da.type + "\":{\"value\":\"" + da.value + "\",\"color\":\"" + da.color + "\"},";
+                postdata += JsonConvert.ToString(da.type) + ":{\"value\":" + JsonConvert.ToString(da.value) + ",\"color\":" + JsonConvert.ToString(da.color) + "},";
             }
             postdata = postdata.TrimEnd(',');
             postdata += "}}";
@@ -80,17 +82,18 @@ namespace GarleVia.CBase
         {
             string url = string.Format("https://api.weixin.qq.com/cgi-bin/message/template/send?access_token={0}", accesstoken);
 
-            string postdata = "{ \"touser\":\"" + openId + "\",\"template_id\":\"" + tempid + "\"";
+            // Each value is written as a JSON string, so quotes and backslashes in it stay text.
+            string postdata = "{ \"touser\":" + JsonConvert.ToString(openId) + ",\"template_id\":" + JsonConvert.ToString(tempid);
             if (urla != "")
             {
-                postdata += " ,\"url\":\"" + urla + "\"";
+                postdata += " ,\"url\":" + JsonConvert.ToString(urla);
             }
-            postdata += ",\"data\":{\"first\":{\"value\":\"" + first.value + "\",\"color\":\"" + first.color + "\"}";
+            postdata += ",\"data\":{\"first\":{\"value\":" + JsonConvert.ToString(first.value) + ",\"color\":" + JsonConvert.ToString(first.color) + "}";
             foreach (var da in data)
             {
-                postdata += ",\"" + da.type + "\":{\"value\":\"" + da.value + "\",\"color\":\"" + da.color + "\"}";
+                postdata += "," + JsonConvert.ToString(da.type) + ":{\"value\":" + JsonConvert.ToString(da.value) + ",\"color\":" + JsonConvert.ToString(da.color) + "}";
             }
-            postdata += ",\"remark\":{\"value\":\"" + end.value + "\",\"color\":\"" + end.color + "\"}}}";
+            postdata += ",\"remark\":{\"value\":" + JsonConvert.ToString(end.value) + ",\"color\":" + JsonConvert.ToString(end.color) + "}}}";
             string result = HttpPostData(url, postdata);
             if (result == "")
             {
@@ -329,6 +332,12 @@ namespace GarleVia.CBase
                 string strerr = ex.Message;
                 return string.Empty;
             }
+            finally
+            {
+                // Closing the reader closes the response stream; the response frees the connection.
+                if (sr != null) sr.Close();
+                if (response != null) response.Close();
+            }
         }
         /// <summary>
         /// 获取绑定信息(微信公共号)
@@ -476,6 +485,12 @@ namespace GarleVia.CBase
 
                 string strerr = ex.Message;
                 return string.Empty;
+            }
+            finally
+            {
+                // Closing the reader closes the response stream; the response frees the connection.
+                if (sr != null) sr.Close();
+                if (response != null) response.Close();
             }
         }
 
