@@ -854,7 +854,8 @@ namespace GarleVia
                         dr["ctomail"] = fs.dataTable.Rows[i]["ctomail"];
                         dr["cbody"] = fs.dataTable.Rows[i]["cbody"];
                         dr["csubject"] = fs.dataTable.Rows[i]["csubject"];
-                        dr["ctime"] = fs.dataTable.Rows[i]["ctime"];
+                        // Send times are kept as HH:mm, as FMsg keeps them.
+                        dr["ctime"] = FormatHelper.FormatToTimes(FormatHelper.FormatToString(fs.dataTable.Rows[i]["ctime"])) ?? fs.dataTable.Rows[i]["ctime"];
                         dr["cuserid"] = fs.dataTable.Rows[i]["cuserid"];
                         // cphone is filled from the import table's pz01902 column.
                         dr["cphone"] = fs.dataTable.Rows[i]["pz01902"];

@@ -121,7 +121,7 @@ namespace GarleVia.Tests
             var moban = new DataTable();
             foreach (var col in new[] { "xh", "cbilltype", "ctomail", "csubject", "cbody", "ctime", "cuserid", "pz01902" }) moban.Columns.Add(col);
             moban.Rows.Add("2", "重复", "key-9", "不导入", "x", "09:00", "u9", "139");
-            moban.Rows.Add("3", "工作日志", "key-3", "日志", "请填写", "18:00", "u3", "13800000003");
+            moban.Rows.Add("3", "工作日志", "key-3", "日志", "请填写", "8:00", "u3", "13800000003");
             File.WriteAllText(file, JsonConvert.SerializeObject(moban));
             using (var f = Ui.Open())
             {
@@ -135,9 +135,9 @@ namespace GarleVia.Tests
             var saved = Ui.SavedTemplates();
             Assert.Equal(new object[] { "1", "2", "3" }, saved.AsEnumerable().Select(r => r["xh"]));
             Assert.Equal("发货", saved.Rows[1]["cbilltype"]);
-            Assert.Equal(new object[] { "日志", "13800000003" }, new[] { saved.Rows[2]["csubject"], saved.Rows[2]["cphone"] });
+            Assert.Equal(new object[] { "日志", "08:00", "13800000003" }, new[] { saved.Rows[2]["csubject"], saved.Rows[2]["ctime"], saved.Rows[2]["cphone"] });
             Assert.True(saved.Rows[2].IsNull("csqlstr"));
-            Assert.Equal("08:30,17:00,18:00", Ui.SavedSettings().stime);
+            Assert.Equal("08:00,08:30,17:00", Ui.SavedSettings().stime);
         }
     }
 }
