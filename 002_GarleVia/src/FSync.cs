@@ -556,9 +556,10 @@ namespace GarleVia
             // Matches by substring against the saved schedule. For example, "08:30" matches
             // "08:30,17:00". The tick only fires while timer1 runs, every 30000 ms, so a minute
             // has two ticks; only the first sends.
-            if (cSetting.stime.Contains(ctime) && lastSendMinute != dt.ToString("yyyy-MM-dd HH:mm"))
+            var minute = dt.ToString("yyyy-MM-dd HH:mm");
+            if (cSetting.stime.Contains(ctime) && lastSendMinute != minute)
             {
-                lastSendMinute = dt.ToString("yyyy-MM-dd HH:mm");
+                lastSendMinute = minute;
                 StartSend(ctime);
             }
         }
