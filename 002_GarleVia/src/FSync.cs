@@ -182,7 +182,7 @@ namespace GarleVia
             {
                 // Picks the first grid row whose type contains "工作日志". The same row is used for
                 // every result row.
-                DataGridViewRow dr = ((System.Collections.IEnumerable)dgvMsgS.Rows).Cast<DataGridViewRow>().FirstOrDefault(row => !row.IsNewRow && row.Cells["cbilltype"].Value != null && row.Cells["cbilltype"].Value.ToString().Contains("工作日志"));
+                DataGridViewRow dr = dgvMsgS.Rows.Cast<DataGridViewRow>().FirstOrDefault(row => !row.IsNewRow && row.Cells["cbilltype"].Value != null && row.Cells["cbilltype"].Value.ToString().Contains("工作日志"));
                 string oa02522 = dt_oa025.Rows[i]["oa02522"].ToString();
                 if (dr.Cells["ctime"].Value.ToString().Contains(oa02522))
                 {
@@ -197,7 +197,7 @@ namespace GarleVia
             if (!Directory.Exists(filepath)) Directory.CreateDirectory(filepath);
             // Mono cannot shell-open a folder on Linux, so there it goes to xdg-open.
             if (Environment.OSVersion.Platform == PlatformID.Unix) System.Diagnostics.Process.Start("xdg-open", $"\"{filepath.Replace('\\', '/')}\"");
-            else System.Diagnostics.Process.Start(@filepath);
+            else System.Diagnostics.Process.Start(filepath);
         }
 
         private void Bt_mailtTest_Click(object sender, EventArgs e)
@@ -208,7 +208,7 @@ namespace GarleVia
             var data = new
             {
                 msgtype = "markdown",
-                markdown = new { content = $@"这是一条测试消息" }
+                markdown = new { content = "这是一条测试消息" }
             };
 
             string jsonData = Newtonsoft.Json.JsonConvert.SerializeObject(data);
@@ -543,9 +543,9 @@ namespace GarleVia
             var tmsg = DateTime.Now.ToString("yyyy-MM dd HH:mm") + ":\r\n" + errstr + " \r\n " + succstr + "\r\n";
             if (errstr != "")
             {
-                LogHelper.savelogs($"{errstr}", 1);
+                LogHelper.savelogs(errstr, 1);
             }
-            if (succstr != "") LogHelper.savelogs($"{succstr}", 0);
+            if (succstr != "") LogHelper.savelogs(succstr, 0);
             txt_SendFeedMsg.Text = tmsg + txt_SendFeedMsg.Text;
             #endregion
         }
@@ -663,9 +663,9 @@ namespace GarleVia
             var tmsg = DateTime.Now.ToString("yyyy-MM dd HH:mm") + ":\r\n" + errstr + " \r\n " + succstr + "\r\n";
             if (errstr != "")
             {
-                LogHelper.savelogs($"{errstr}", 1);
+                LogHelper.savelogs(errstr, 1);
             }
-            if (succstr != "") LogHelper.savelogs($"{succstr}", 0);
+            if (succstr != "") LogHelper.savelogs(succstr, 0);
             txt_SendFeedMsg.Text = tmsg + txt_SendFeedMsg.Text;
             #endregion
         }
@@ -674,7 +674,7 @@ namespace GarleVia
 
         private void Bt_sync_Click(object sender, EventArgs e)
         {
-            foreach (DataGridViewRow dr in ((System.Collections.IEnumerable)dgvMsgS.Rows))
+            foreach (DataGridViewRow dr in dgvMsgS.Rows)
             {
                 if (dr.Cells["cbilltype"].Value != null && dr.Cells["cbilltype"].Value.ToString().Contains("工作日志"))
                 {
@@ -838,7 +838,6 @@ namespace GarleVia
             FMmoban fs = new FMmoban();
             fs.ShowDialog();
             var dt_data = (dgvMsgS.DataSource as DataTable);
-            DataGridViewRow row = dgvMsgS.CurrentRow;
             if (fs.DialogResult == DialogResult.OK)
             {
                 for (int i = 0; i < fs.dataTable.Rows.Count; i++)
