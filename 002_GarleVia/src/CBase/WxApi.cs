@@ -323,13 +323,10 @@ namespace GarleVia.CBase
                 sr = new StreamReader(instream, encoding);
                 //返回结果网页（html）代码  
                 string content = sr.ReadToEnd();
-                string err = string.Empty;
                 return content;
             }
-            catch (Exception ex)
+            catch (Exception)
             {
-
-                string strerr = ex.Message;
                 return string.Empty;
             }
             finally
@@ -477,13 +474,10 @@ namespace GarleVia.CBase
                 sr = new StreamReader(instream, encoding);
                 //返回结果网页（html）代码  
                 string content = sr.ReadToEnd();
-                string err = string.Empty;
                 return content;
             }
-            catch (Exception ex)
+            catch (Exception)
             {
-
-                string strerr = ex.Message;
                 return string.Empty;
             }
             finally
