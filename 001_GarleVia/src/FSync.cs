@@ -150,11 +150,11 @@ namespace GarleVia
 
         private void Bt_mailtTest_Click(object sender, EventArgs e)
         {
-            FMailTest fMailTest1 = new FMailTest();
-            fMailTest1.ShowDialog();
-            if (fMailTest1.DialogResult==DialogResult.OK)
+            FMailTest fMailTest = new FMailTest();
+            fMailTest.ShowDialog();
+            if (fMailTest.DialogResult==DialogResult.OK)
             {
-                var tomail = fMailTest1.stomail;
+                var tomail = fMailTest.stomail;
                 SendMailHelper.cMail = mailInfo;
              var rtn=  SendMailHelper.SendMail("测试邮箱发送", "测试邮箱发送", tomail);
                 // Same convention as in StartSend: a "-1" anywhere in the result means the send
@@ -343,13 +343,13 @@ namespace GarleVia
             // The connection string is rebuilt on every run from the current settings. It uses
             // Windows integrated security, so the query runs as the account that runs this
             // program.
-            SqlConnectionStringBuilder _connectionString = new SqlConnectionStringBuilder
+            SqlConnectionStringBuilder csb = new SqlConnectionStringBuilder
             {
                 InitialCatalog = cSetting.zt,
                 IntegratedSecurity = true,
                 DataSource = cSetting.dbname
             };
-            SqlHelper.connStr = _connectionString.ConnectionString;
+            SqlHelper.connStr = csb.ConnectionString;
 
             SendMailHelper.cMail = mailInfo;
             foreach (var item in list)

@@ -117,10 +117,10 @@ namespace GarleVia
             bt_logger.Click += Bt_logger_Click;
             stb_setting.Click += Stb_setting_Click;
 
-            var filepath1 = $@"{startPath}\tongbu\appsetting.txt";
-            if (File.Exists(filepath1))
+            var setpath = $@"{startPath}\tongbu\appsetting.txt";
+            if (File.Exists(setpath))
             {
-                var mdstr = File.ReadAllText(filepath1);
+                var mdstr = File.ReadAllText(setpath);
                 if (mdstr != "")
                 {
                     cSetting = Newtonsoft.Json.JsonConvert.DeserializeObject<CSetting>(mdstr);
@@ -371,15 +371,15 @@ namespace GarleVia
             if (cSetting == null) cSetting = new CSetting { mailinfo = "" };
             cSetting.stime = timestr;
             txt_synctime.Text = timestr;
-            var filepath1 = $@"{startPath}\tongbu\appsetting.txt";
-            if (System.IO.File.Exists(filepath1))
+            var setpath = $@"{startPath}\tongbu\appsetting.txt";
+            if (System.IO.File.Exists(setpath))
             {
-                System.IO.File.Delete(filepath1);
+                System.IO.File.Delete(setpath);
             }
-            string cstr1 = Newtonsoft.Json.JsonConvert.SerializeObject(cSetting);
+            string sSetting = Newtonsoft.Json.JsonConvert.SerializeObject(cSetting);
             try
             {
-                System.IO.File.WriteAllText(filepath1, cstr1);
+                System.IO.File.WriteAllText(setpath, sSetting);
                 MessageBox.Show("配置文件保存成功");
             }
             catch (Exception)
@@ -399,15 +399,15 @@ namespace GarleVia
             {
                 cSetting = fs.cSetting;
                 mailInfo = fs.cMailInfo;
-                var filepath1 = $@"{startPath}\tongbu\appsetting.txt";
-                if (System.IO.File.Exists(filepath1))
+                var setpath = $@"{startPath}\tongbu\appsetting.txt";
+                if (System.IO.File.Exists(setpath))
                 {
-                    System.IO.File.Delete(filepath1);
+                    System.IO.File.Delete(setpath);
                 }
-                string cstr1 = Newtonsoft.Json.JsonConvert.SerializeObject(cSetting);
+                string sSetting = Newtonsoft.Json.JsonConvert.SerializeObject(cSetting);
                 try
                 {
-                    System.IO.File.WriteAllText(filepath1, cstr1);
+                    System.IO.File.WriteAllText(setpath, sSetting);
                     MessageBox.Show("保存成功");
                 }
                 catch (Exception)
@@ -606,9 +606,9 @@ namespace GarleVia
                         string cbody = FormatHelper.FormatToString(dr["cbody"]);
                         string cuserid = FormatHelper.FormatToString(dr["cuserid"]);
                         string cphone = FormatHelper.FormatToString(dr["cphone"]);
-                        var namess = webhook(cbody, ctomail, cuserid, cphone);
-                        if(namess.Contains("失败"))
-                            errstr +=csubject + " " + ctomail + namess + " \r\n";
+                        var rtn = webhook(cbody, ctomail, cuserid, cphone);
+                        if(rtn.Contains("失败"))
+                            errstr +=csubject + " " + ctomail + rtn + " \r\n";
                         else succstr += csubject + " " + ctomail + " 发送成功 \r\n";
                     }
                     else
@@ -645,9 +645,9 @@ namespace GarleVia
                                         string cphone= FormatHelper.FormatToString(dr["cphone"]);
                                         foreach (var key in ctomail.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries).Distinct())
                                         {
-                                            var namess = webhook(cbody, key, cuserid, cphone);
-                                            if (namess.Contains("失败"))
-                                                errstr += csubject + " " + key + namess + " \r\n";
+                                            var rtn = webhook(cbody, key, cuserid, cphone);
+                                            if (rtn.Contains("失败"))
+                                                errstr += csubject + " " + key + rtn + " \r\n";
                                             else succstr += csubject + " " + key + " 发送成功 \r\n";
                                         }
                                     }

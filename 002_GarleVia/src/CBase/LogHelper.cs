@@ -14,8 +14,8 @@ namespace  GarleVia.CBase
         public static void savelogs(string infos, int itype = 0)
         {
 
-            string exeFolder1 = Application.StartupPath;
-            string logsPath = exeFolder1 + "\\logfiles\\"+DateTime.Now.ToString("yyyy-MM");
+            string exeFolder = Application.StartupPath;
+            string logsPath = exeFolder + "\\logfiles\\"+DateTime.Now.ToString("yyyy-MM");
             if (!Directory.Exists(logsPath))
             {
                 Directory.CreateDirectory(logsPath);

@@ -138,8 +138,8 @@ namespace GarleVia.CBase
                 DataGridViewCheckBoxCell checkCell = dgvMsgS.Rows[e.RowIndex].Cells[0] as DataGridViewCheckBoxCell;
                 if (checkCell != null)
                 {
-                    bool bben = Convert.ToBoolean(checkCell.Value ?? false);
-                    checkCell.Value = !bben;
+                    bool isChecked = Convert.ToBoolean(checkCell.Value ?? false);
+                    checkCell.Value = !isChecked;
                     dgvMsgS.RefreshEdit(); // 提示 grid 刷新
                 }
             }

@@ -30,8 +30,8 @@ namespace GarleVia.CBase
             }
             catch (Exception ex)
             {
-                string exeFolder1 = Application.StartupPath;
-                string logsPath = exeFolder1 + "\\logfiles";
+                string exeFolder = Application.StartupPath;
+                string logsPath = exeFolder + "\\logfiles";
                 if (!Directory.Exists(logsPath))
                 {
                     Directory.CreateDirectory(logsPath);
