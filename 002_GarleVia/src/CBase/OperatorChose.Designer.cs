@@ -31,7 +31,7 @@ namespace GarleVia.CBase
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(OperatorChose));
             this.dgvMsgS = new System.Windows.Forms.DataGridView();
             this.toolStrip1 = new System.Windows.Forms.ToolStrip();
-            this.stb_setting = new System.Windows.Forms.ToolStripButton();
+            this.stb_ok = new System.Windows.Forms.ToolStripButton();
             this.toolStripButton1 = new System.Windows.Forms.ToolStripButton();
             ((System.ComponentModel.ISupportInitialize)(this.dgvMsgS)).BeginInit();
             this.toolStrip1.SuspendLayout();
@@ -50,7 +50,7 @@ namespace GarleVia.CBase
             // toolStrip1
             // 
             this.toolStrip1.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
-            this.stb_setting,
+            this.stb_ok,
             this.toolStripButton1});
             this.toolStrip1.Location = new System.Drawing.Point(0, 0);
             this.toolStrip1.Name = "toolStrip1";
@@ -58,15 +58,15 @@ namespace GarleVia.CBase
             this.toolStrip1.TabIndex = 4;
             this.toolStrip1.Text = "toolStrip1";
             // 
-            // stb_setting
+            // stb_ok
             // 
-            this.stb_setting.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Text;
-            this.stb_setting.Image = ((System.Drawing.Image)(resources.GetObject("stb_setting.Image")));
-            this.stb_setting.ImageTransparentColor = System.Drawing.Color.Magenta;
-            this.stb_setting.Name = "stb_setting";
-            this.stb_setting.Size = new System.Drawing.Size(36, 22);
-            this.stb_setting.Text = "确定";
-            this.stb_setting.Click += new System.EventHandler(this.stb_setting_Click);
+            this.stb_ok.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Text;
+            this.stb_ok.Image = ((System.Drawing.Image)(resources.GetObject("stb_ok.Image")));
+            this.stb_ok.ImageTransparentColor = System.Drawing.Color.Magenta;
+            this.stb_ok.Name = "stb_ok";
+            this.stb_ok.Size = new System.Drawing.Size(36, 22);
+            this.stb_ok.Text = "确定";
+            this.stb_ok.Click += new System.EventHandler(this.stb_ok_Click);
             // 
             // toolStripButton1
             // 
@@ -99,7 +99,7 @@ namespace GarleVia.CBase
 
         private System.Windows.Forms.DataGridView dgvMsgS;
         private System.Windows.Forms.ToolStrip toolStrip1;
-        private System.Windows.Forms.ToolStripButton stb_setting;
+        private System.Windows.Forms.ToolStripButton stb_ok;
         private System.Windows.Forms.ToolStripButton toolStripButton1;
     }
 }

@@ -145,7 +145,7 @@ namespace GarleVia.CBase
             }
         }
 
-        private void stb_setting_Click(object sender, EventArgs e)
+        private void stb_ok_Click(object sender, EventArgs e)
         {
             //执行选中操作
             dataTable = new DataTable();
