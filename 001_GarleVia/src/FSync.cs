@@ -80,7 +80,6 @@ namespace GarleVia
                     File.Delete(path);
                     File.WriteAllText(path, JsonConvert.SerializeObject(dt));
                 }
-;
             }
             // A table read from JSON may have no columns, for example from an empty array. The
             // grid's DataPropertyName bindings need these columns to exist.
