@@ -33,7 +33,7 @@ namespace GarleVia.CBase
                 {
                     foreach (DataGridViewRow row in dgvMsgS.Rows)
                     {
-                        if (row.Cells["pz01902"].Value.ToString() == txtp.Split(',')[i].ToString())
+                        if (row.Cells["pz01902"].Value.ToString() == txtp.Split(',')[i])
                         {
                             dgvMsgS.CommitEdit(DataGridViewDataErrorContexts.Commit); // 确保之前编辑提交
 
