@@ -305,10 +305,11 @@ namespace GarleVia
         private void Timer1_Tick(object sender, EventArgs e)
         {
             //读取当前HH:MM时间 跟 模块设置的发送时间比较 如果相等开始执行发送
-            var currtime = System.DateTime.Now.ToString("HH:mm");
+            var now = System.DateTime.Now;
+            var currtime = now.ToString("HH:mm");
             // This is a substring test on the joined time list. The run fires whenever the current
             // "HH:mm" text appears anywhere in stime, at the first of the minute's two ticks.
-            var currminute = DateTime.Now.ToString("yyyy-MM-dd ") + currtime;
+            var currminute = now.ToString("yyyy-MM-dd HH:mm");
             if (cSetting.stime.Contains(currtime) && lastSendMinute != currminute)
             {
               lastSendMinute = currminute;
